@@ -1,4 +1,3 @@
-using MSEntidades.UBL21.ModuloEntidades;
 using System.Text.RegularExpressions;
 using System.Linq;
 using System;
