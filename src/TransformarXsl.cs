@@ -57,12 +57,12 @@ namespace MSValidaciones
             #region Vieja Logica con archivos locales
             string textoSalida;
 
-            Process compilador = new Process();
+            using Process compilador = new Process();
 
             ProcessStartInfo processInfo = new ProcessStartInfo
             {
                 FileName = $"{Constantes.RutaJava}java.exe",
-                Arguments = string.Format("-jar {0} -o:{1} {2} {3} {4}={5}", Constantes.PathSaxonJar, Constantes.ArchivoOutputTemporal, pathXml, nombreXsl, Constantes.ParametroSaxonNombreArchivo, nombreXml),
+                ArgumentList = { "-jar", Constantes.PathSaxonJar, "-o:" + Constantes.ArchivoOutputTemporal, pathXml, nombreXsl, $"{Constantes.ParametroSaxonNombreArchivo}={nombreXml}" },
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
@@ -72,6 +72,7 @@ namespace MSValidaciones
             compilador.StartInfo = processInfo;
             compilador.Start();
             textoSalida = compilador.StandardError.ReadToEnd();
+            compilador.WaitForExit();
             // Two Substring calls drop the first two lines of stderr; with no newline IndexOf
             // returns -1 and the whole text is kept.
             textoSalida = textoSalida.Substring(textoSalida.IndexOf('\n') + 1);

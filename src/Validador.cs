@@ -40,7 +40,8 @@ namespace MSValidaciones
             schemaSet.Add("urn:oasis:names:specification:ubl:schema:xsd:Invoice-2", @"UBL21/XSD/maindoc/UBL-Invoice-2.1.xsd");
 
             // Path is relative to the process working directory.
-            XDocument doc = XDocument.Load(XmlReader.Create("B003-00000499-17430-XML.xml"));
+            using XmlReader lector = XmlReader.Create("B003-00000499-17430-XML.xml");
+            XDocument doc = XDocument.Load(lector);
 
             doc.Validate(schemaSet, EventoValidacion);
 

@@ -61,12 +61,12 @@ namespace MSValidaciones.UBL21
 
             #region Mensajes
             // Codes are replaced by repository messages; an unknown code returns null from the
-            // repository and throws here.
+            // repository and leaves the message null.
             if(respuesta.Error != null)
             {
                 ValidacionRepo repo = new ValidacionRepo();
                 ValidacionDTO validation = repo.GetValidacionxCodigo(respuesta.Error.Codigo);
-                respuesta.Error.Mensaje = validation.MensajeRetorno;
+                respuesta.Error.Mensaje = validation?.MensajeRetorno;
             }
 
             // One repository instance is created per observation.
@@ -74,7 +74,7 @@ namespace MSValidaciones.UBL21
             {
                 ValidacionRepo repo = new ValidacionRepo();
                 ValidacionDTO validacion = repo.GetValidacionxCodigo(item.Codigo);
-                item.Mensaje = validacion.MensajeRetorno;
+                item.Mensaje = validacion?.MensajeRetorno;
             }
             #endregion
 

@@ -105,6 +105,11 @@ namespace MSValidaciones.UBL21
                     respuesta.Observaciones.Add(CrearError("4186"));
                 }
             }
+            // The order reference is optional; without it there are no more rules to check.
+            if (guiaRemision.OrderReference == null)
+            {
+                return respuesta;
+            }
             // Only one order reference is allowed. Every later check reads element 0, so this
             // count check must come before them.
             if (guiaRemision.OrderReference.Length > 1)
@@ -155,7 +160,7 @@ namespace MSValidaciones.UBL21
                 respuesta.Error = CrearError("2085");
                 return respuesta;
             }
-            if (signature.Id.Length > 3000)
+            if (signature.Id?.Length > 3000)
             {
                 respuesta.Error = CrearError("2084");
                 return respuesta;

@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Xunit;
@@ -31,10 +32,12 @@ namespace MSValidaciones.Tests
             return new Validador21().ValidarGuiaDeRemision(NombreGuia, Encoding.UTF8.GetBytes(guia));
         }
 
-        [Fact]
-        public void GuiaCorrectaNoDaError()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void GuiaCorrectaNoDaError(bool sinReferencia)
         {
-            RespuestaValidacion respuesta = ValidarGuia(GuiaCorrecta);
+            RespuestaValidacion respuesta = ValidarGuia(sinReferencia ? Regex.Replace(GuiaCorrecta, "<cac:OrderReference>.*</cac:OrderReference>", "") : GuiaCorrecta);
 
             Assert.Null(respuesta.Error);
             Assert.Empty(respuesta.Observaciones);
@@ -78,13 +81,16 @@ namespace MSValidaciones.Tests
             XElement firma = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "B003-00000499-17430-XML.xml"))
                 .Descendants(XName.Get("Signature", "http://www.w3.org/2000/09/xmldsig#")).Single();
             firma.Descendants().Where(e => e.Name.LocalName == quitar).Remove();
+            firma.Attributes(quitar).Remove();
             return (SignatureType)new XmlSerializer(typeof(SignatureType)).Deserialize(firma.CreateReader());
         }
 
-        [Fact]
-        public void FirmaCompletaNoDaError()
+        [Theory]
+        [InlineData(null)]
+        [InlineData("Id")]
+        public void FirmaCompletaNoDaError(string atributoOpcional)
         {
-            Assert.Null(new Validador21Manual().ValidarFirma(FirmaDeMuestra()).Error);
+            Assert.Null(new Validador21Manual().ValidarFirma(FirmaDeMuestra(atributoOpcional)).Error);
         }
 
         [Theory]

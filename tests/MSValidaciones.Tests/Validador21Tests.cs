@@ -112,6 +112,26 @@ namespace MSValidaciones.Tests
         }
 
         [Fact]
+        public void CodigoQueNoEstaEnElRepositorioQuedaSinMensaje()
+        {
+            string repositorio = Path.Combine(AppContext.BaseDirectory, "CodigosRetorno.json");
+            string original = File.ReadAllText(repositorio);
+            try
+            {
+                File.WriteAllText(repositorio, "{}");
+                RespuestaValidacion respuesta = ValidarFactura("20100066603-01-F002-1.xml", "<cbc:IssueDate>2026-12-01</cbc:IssueDate><cbc:Note/>");
+
+                Assert.Equal("1035", respuesta.Error.Codigo);
+                Assert.Null(respuesta.Error.Mensaje);
+                Assert.Null(Assert.Single(respuesta.Observaciones).Mensaje);
+            }
+            finally
+            {
+                File.WriteAllText(repositorio, original);
+            }
+        }
+
+        [Fact]
         public void ServicioDetenidoDaErrorDeServicioYLoRegistra()
         {
             TextWriter salidaError = Console.Error;
