@@ -42,7 +42,7 @@ namespace MSValidaciones
 
         #region XSD-2.1-BASE
         public static string Xsd21CctsSchemaModule = PathXsd21 + @"common/CCTS_CCT_SchemaModule-2.1.xsd";
-        public static string Xsd21CommonAggregateomponents = PathXsd21 + @"common/UBL-CommonAggregateComponents-2.1.xsd";
+        public static string Xsd21CommonAggregateComponents = PathXsd21 + @"common/UBL-CommonAggregateComponents-2.1.xsd";
         public static string Xsd21CommonBasicComponents = PathXsd21 + @"common/UBL-CommonBasicComponents-2.1.xsd";
         public static string Xsd21CommonExtensionComponents = PathXsd21 + @"common/UBL-CommonExtensionComponents-2.1.xsd";
         public static string Xsd21CommonSignatureComponents = PathXsd21 + @"common/UBL-CommonSignatureComponents-2.1.xsd";
@@ -64,7 +64,7 @@ namespace MSValidaciones
 
         #region XSD-2.1-BASE-NAMESPACES
         public static string Xsd21CctsSchemaModuleNamespace = "urn:un:unece:uncefact:data:specification:CoreComponentTypeSchemaModule:2";
-        public static string Xsd21CommonAggregateomponentsNamespace = "urn:oasis:names:specification:ubl:schema:xsd:CommonAggregateComponents-2";
+        public static string Xsd21CommonAggregateComponentsNamespace = "urn:oasis:names:specification:ubl:schema:xsd:CommonAggregateComponents-2";
         public static string Xsd21CommonBasicComponentsNamespace = "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2";
         public static string Xsd21CommonExtensionComponentsNamespace = "urn:oasis:names:specification:ubl:schema:xsd:CommonExtensionComponents-2";
         public static string Xsd21CommonSignatureComponentsNamespace = "urn:oasis:names:specification:ubl:schema:xsd:CommonSignatureComponents-2";

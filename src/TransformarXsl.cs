@@ -82,10 +82,10 @@ namespace MSValidaciones
 
             if (!string.IsNullOrEmpty(textoSalida))
             {
-                var textNoBlank = textoSalida.Split(new[] { Environment.NewLine, "\n" }, StringSplitOptions.None).ToList();
+                var lineas = textoSalida.Split(new[] { Environment.NewLine, "\n" }, StringSplitOptions.None).ToList();
                 // Keeps only lines that carry a code; errorCode lines mark a blocking error, code
                 // lines observations.
-                var textSegmentado = textNoBlank.Where(x => x.Contains("errorCode") || x.Contains("code")).ToList();
+                var textSegmentado = lineas.Where(x => x.Contains("errorCode") || x.Contains("code")).ToList();
 
                 //Si obtengo 0 mensajes con la validacion que se toma salio algo mal desde java, Concatenar todo el mensaje.
                 if (textSegmentado.Count == 0)
@@ -126,12 +126,12 @@ namespace MSValidaciones
         {
             // The code is read at a fixed offset: 4 characters after 5, or after 11 when the line
             // has errorCode; shorter lines throw.
-            int cantidadCaracteres = 5;
+            int inicioCodigo = 5;
             if (linea.Contains("errorCode"))
             {
-                cantidadCaracteres = 11;
+                inicioCodigo = 11;
             }
-            return linea.Substring(cantidadCaracteres, 4);
+            return linea.Substring(inicioCodigo, 4);
         }
         #endregion
         #region Privados

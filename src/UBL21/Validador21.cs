@@ -20,7 +20,7 @@ namespace MSValidaciones.UBL21
             readerSettings.DtdProcessing = DtdProcessing.Parse;
 
             schema.Add(Constantes.Xsd21CctsSchemaModuleNamespace, Constantes.Xsd21CctsSchemaModule);
-            schema.Add(Constantes.Xsd21CommonAggregateomponentsNamespace, Constantes.Xsd21CommonAggregateomponents);
+            schema.Add(Constantes.Xsd21CommonAggregateComponentsNamespace, Constantes.Xsd21CommonAggregateComponents);
             schema.Add(Constantes.Xsd21CommonBasicComponentsNamespace, Constantes.Xsd21CommonBasicComponents);
             schema.Add(Constantes.Xsd21CommonExtensionComponentsNamespace, Constantes.Xsd21CommonExtensionComponents);
             schema.Add(Constantes.Xsd21CommonSignatureComponentsNamespace, Constantes.Xsd21CommonSignatureComponents);

@@ -38,14 +38,14 @@ namespace MSValidaciones.UBL21
             {
                 guiaRemision = (Estandar.DespatchAdviceType)serializer.Deserialize(lector);
             }
-            // File name is split at the first dot, then on hyphens. For "P-R-T-S.xml" this gives
-            // four parts, taken in order as prefix, RUC, type and series-number. A name with fewer
-            // than four hyphen-separated parts throws here, before any rule is checked.
-            string[] nombreSeperado = nombreArchivo.Split('.')[0].Split('-');
-            string prefijoArchivo = nombreSeperado[0];
-            string rucArchivo = nombreSeperado[1];
-            string tipoDocumentoArchivo = nombreSeperado[2];
-            string serieCorrelativoArchivo = nombreSeperado[3];
+            // File name is split at the first dot, then on hyphens. For "RUC-TT-SERIE-NUMERO.xml"
+            // this gives four parts, taken in order as RUC, type, series and number. A name with
+            // fewer than four hyphen-separated parts throws here, before any rule is checked.
+            string[] nombreSeparado = nombreArchivo.Split('.')[0].Split('-');
+            string rucArchivo = nombreSeparado[0];
+            string tipoDocumentoArchivo = nombreSeparado[1];
+            string serieArchivo = nombreSeparado[2];
+            string correlativoArchivo = nombreSeparado[3];
             //1) ublVersionId DEBE ser "2.1"
             if (string.IsNullOrEmpty(guiaRemision.UBLVersionID?.Value))
             {
@@ -75,13 +75,13 @@ namespace MSValidaciones.UBL21
                 return respuesta;
             }
             //4) La serie de serieCorrelativo DEBE coincidir con la serie del nombre de archivo
-            if (!string.Equals(guiaRemision.ID.Value.Split('-')[0], tipoDocumentoArchivo))
+            if (!string.Equals(guiaRemision.ID.Value.Split('-')[0], serieArchivo))
             {
                 respuesta.Error = CrearError("1035");
                 return respuesta;
             }
             //5) La serieCorrelativo DEBE coincidir con la del nombre de archivo
-            if (!string.Equals(guiaRemision.ID.Value.Split('-')[1], serieCorrelativoArchivo))
+            if (!string.Equals(guiaRemision.ID.Value.Split('-')[1], correlativoArchivo))
             {
                 respuesta.Error = CrearError("1036");
                 return respuesta;
