@@ -176,9 +176,7 @@ namespace MSValidaciones
                 request.Token = "";
 
                 // A null result is returned as is and would fail in GenerarTraza.
-                RespuestaXsl getValidacion = RestFulCliente.PostRestFul<RespuestaXsl, BodyValidacion>("SRValidacionOSE/validacion", request);
-
-                return getValidacion;
+                return RestFulCliente.PostRestFul<RespuestaXsl, BodyValidacion>("SRValidacionOSE/validacion", request);
             }
             catch (Exception exc)
             {
@@ -227,7 +225,7 @@ namespace MSValidaciones
                     Linea = respuestaXsl.Error.Mensaje,
                     Codigo = respuestaXsl.Error.Codigo
                 };
-            };
+            }
             if (respuestaXsl.Observaciones.Count > 0)
             {
                 foreach(var item in respuestaXsl.Observaciones)

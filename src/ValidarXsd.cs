@@ -25,8 +25,6 @@ namespace MSValidaciones
                         Linea = e.Message
                     };
                     respuesta.Traza = sender + "|" + e.Message;
-                    // Returns from the handler only; validation continues with later violations.
-                    return;
                 });
             }
         }
